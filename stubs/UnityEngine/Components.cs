@@ -62,10 +62,11 @@ namespace UnityEngine
             foreach (Collider c in PlayerLoop.Active<Collider>().FindAll(c => (layerMask & 1 << c.gameObject.layer) != 0))
             {
                 float near = 0, far = maxDistance;
+                Vector3 p = c.transform.position;
                 for (int i = 0; i < 3; i++)
                 {
-                    float a = (c.transform.position[i] - c.size[i] / 2 - origin[i]) / d[i];
-                    float b = (c.transform.position[i] + c.size[i] / 2 - origin[i]) / d[i];
+                    float a = (p[i] - c.size[i] / 2 - origin[i]) / d[i];
+                    float b = (p[i] + c.size[i] / 2 - origin[i]) / d[i];
                     near = Math.Max(near, Math.Min(a, b));
                     far = Math.Min(far, Math.Max(a, b));
                 }
