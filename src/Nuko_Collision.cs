@@ -39,12 +39,13 @@ public class Nuko_Collision : MonoBehaviour
             isCollidingNpc = false;
             collidedNpc.GetComponent<NpcScript>().StartDialogue();
         }
-        if(isCollidingBucket && Input.GetKeyDown(KeyCode.E))
+        if(isCollidingBucket && !bucketOnDelay && Input.GetKeyDown(KeyCode.E))
         {
             talkBubble.SetActive(false);
             isCollidingBucket = false;
             // Refill sets paint to a fixed 7 regardless of the slider's max value.
             shadowPaintSlider.value = 7f;
+            bucketOnDelay = true;
             StartCoroutine(RefillDelay());
         }
         if(isCollidingTheShadow && !isPaintEmpty && Input.GetKeyDown(KeyCode.Space))
