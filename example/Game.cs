@@ -46,9 +46,10 @@ public static class Game
         int frames = words.Length > 0 && char.IsDigit(words[0][0]) ? int.Parse(words[0]) : 1;
         KeyCode[] keys = words.Where(w => char.IsUpper(w[0])).Select(Enum.Parse<KeyCode>).ToArray();
         float Mouse(string axis) => words.Where(w => w.StartsWith(axis)).Select(w => float.Parse(w[3..])).FirstOrDefault();
+        float mouseX = Mouse("mx="), mouseY = Mouse("my=");
         for (int i = 0; i < frames; i++)
         {
-            PlayerLoop.RunFrame(0.02f, keys, Mouse("mx="), Mouse("my="));
+            PlayerLoop.RunFrame(0.02f, keys, mouseX, mouseY);
         }
         return Screen();
     }
