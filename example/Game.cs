@@ -30,7 +30,7 @@ public static class Game
     /// <summary>Registers the scenes in the build settings and loads the Menu.</summary>
     public static void Start()
     {
-        SceneManager.buildSettings["Menu"] = () => button = new GameObject("Button").AddComponent<BtnLoadsScene>();
+        SceneManager.buildSettings["Menu"] = () => button = Make("Button", 0, 0).AddComponent<BtnLoadsScene>();
         SceneManager.buildSettings["Level"] = BuildLevel;
         SceneManager.LoadScene("Menu");
     }
